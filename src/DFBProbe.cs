@@ -220,11 +220,11 @@ namespace K2000DFB {
 		}
 
 
-		private static string[] probeAttributeList = {
+		internal static string[] probeAttributeList = {
 			NAME_ID, TYPE_ID, INPUT_ID, INSTRUCTIONS_ID, PHOTO_ID, USER_DEF
 		};
 
-		private static string[] channelAttributeList = {
+		internal static string[] channelAttributeList = {
 			ACTIVE_ID, RANGELOW_ID, RANGEHIGH_ID, DECIMAL_ID, DATA_REGISTER_ID, SETUP_ID,
 			MEASURE_ID
 		};

@@ -259,8 +259,8 @@ namespace K2000DFB
         }
         /// <summary>
         /// Appends one CSV row to the phase's logfile, or does nothing when none is set. Readings
-        /// are scaled down by 10, and NaN is written as NA. A write failure is only reported to the
-        /// activity log, so the run is never stopped.
+        /// are written as the controller holds them, and NaN is written as NA. A write failure is
+        /// only reported to the activity log, so the run is never stopped.
         /// </summary>
         private void WritePhaseLog()
         {
@@ -271,8 +271,8 @@ namespace K2000DFB
                 {
                     using(StreamWriter writer = new StreamWriter(logfile, true))
                     {
-                        double nx = K200DFBForm.MainForm.ModBus.Temp / 10.0;
-                        double hx = K200DFBForm.MainForm.ModBus.RH / 10.0;
+                        double nx = K200DFBForm.MainForm.ModBus.Temp;
+                        double hx = K200DFBForm.MainForm.ModBus.RH;
                         writer.Write(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.f", CultureInfo.CurrentCulture));
                         writer.Write(',');
                         if (!double.IsNaN(nx))
@@ -307,8 +307,8 @@ namespace K2000DFB
                 {
                     using (StreamWriter writer = new StreamWriter(logfile, true))
                     {
-                        double nx = K200DFBForm.MainForm.ModBus.Temp / 10.0;
-                        double hx = K200DFBForm.MainForm.ModBus.RH / 10.0;
+                        double nx = K200DFBForm.MainForm.ModBus.Temp;
+                        double hx = K200DFBForm.MainForm.ModBus.RH;
                         writer.Write(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.f", CultureInfo.CurrentCulture));
                         writer.Write(',');
                         if (!double.IsNaN(nx))
@@ -397,16 +397,16 @@ namespace K2000DFB
 
 
         /// <summary>
-        /// Compares scaled readings against the set points and restarts a clock whenever the error
-        /// is above its tolerance. Example: a reading of 253 with set point 25.0 gives an error of
+        /// Compares the readings against the set points and restarts a clock whenever the error
+        /// is above its tolerance. Example: a reading of 25.3 with set point 25.0 gives an error of
         /// 0.3.
         /// </summary>
         private void UpdateStability(System.DateTime tnow)
         {
             try
             {
-                double ERH = Math.Abs(K200DFBForm.MainForm.ModBus.RH / 10.0 - K200DFBForm.MainForm.ModBus.RHSetPoint);
-                double ET = Math.Abs(K200DFBForm.MainForm.ModBus.Temp / 10.0 - K200DFBForm.MainForm.ModBus.TempSetPoint);
+                double ERH = Math.Abs(K200DFBForm.MainForm.ModBus.RH - K200DFBForm.MainForm.ModBus.RHSetPoint);
+                double ET = Math.Abs(K200DFBForm.MainForm.ModBus.Temp - K200DFBForm.MainForm.ModBus.TempSetPoint);
                 if (ERH > Properties.Settings.Default.HumidityStabilityPct)
                     hstable = tnow;
                 if (ET > Properties.Settings.Default.TemperatureStabilityDeg)

@@ -12,6 +12,12 @@ using System.Globalization;
 
 namespace K2000DFB
 {
+    internal delegate void OnModBusSearchComplete(string portName);
+    internal delegate void OnModBusKeyResponse(bool gotKey);
+    internal delegate void OnReadData(double value);
+    internal delegate void OnUnitStatus(short status);
+    internal delegate void OnDESStatus(byte status);
+
     /// <summary>
     /// Owns the single serial port and a worker thread that sends one Modbus RTU request at a time
     /// from a queue. Periodic timers enqueue polls, and public methods enqueue set points and unit
