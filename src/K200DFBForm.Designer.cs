@@ -629,9 +629,13 @@ namespace K2000DFB
             this.menuStrip1.ResumeLayout(false);
             this.menuStrip1.PerformLayout();
             this.groupBoxReadings.ResumeLayout(false);
+            this.groupBoxReadings.PerformLayout();
             this.groupBoxSetPoints.ResumeLayout(false);
+            this.groupBoxSetPoints.PerformLayout();
             this.groupBoxUnit.ResumeLayout(false);
+            this.groupBoxUnit.PerformLayout();
             this.groupBoxExperiment.ResumeLayout(false);
+            this.groupBoxExperiment.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();
 
