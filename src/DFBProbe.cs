@@ -274,7 +274,7 @@ namespace K2000DFB {
 			return string.Format("C{0:d}.{1:s}", channel, k);
 		}
 
-		private const short RANGE_MIN = 13;
+		internal const short RANGE_MIN = 13;
 		private const short RANGE_MAX = 17;
 
 		/// <summary>

@@ -13,11 +13,6 @@ namespace K2000DFB
     /// </summary>
     internal class DFBProbeEdit : Form
     {
-        /// <summary>
-        /// The stored range codes run from 13 to 17, while DFBProbe keeps them less 13.
-        /// </summary>
-        private const int RANGE_MIN = 13;
-
         private DFBProbe probe;
 
         internal DFBProbeEdit(DFBProbe probe)
@@ -33,10 +28,10 @@ namespace K2000DFB
             textBoxInstructions.Text = probe.Instructions;
             textBoxPhoto.Text = probe.getProbeElement(DFBProbe.PHOTO_ID);
             textBoxSupplyVoltage.Text = probe.SupplyVoltage.ToString(CultureInfo.CurrentCulture);
-            textBoxHumidityRange.Text = (probe.ModBusHRange + RANGE_MIN).ToString(CultureInfo.CurrentCulture);
+            textBoxHumidityRange.Text = (probe.ModBusHRange + DFBProbe.RANGE_MIN).ToString(CultureInfo.CurrentCulture);
             textBoxHumidityLow.Text = probe.ModBusHRangeLow.ToString(CultureInfo.CurrentCulture);
             textBoxHumidityHigh.Text = probe.ModBusHRangeHigh.ToString(CultureInfo.CurrentCulture);
-            textBoxTemperatureRange.Text = (probe.ModBusTRange + RANGE_MIN).ToString(CultureInfo.CurrentCulture);
+            textBoxTemperatureRange.Text = (probe.ModBusTRange + DFBProbe.RANGE_MIN).ToString(CultureInfo.CurrentCulture);
             textBoxTemperatureLow.Text = probe.ModBusTRangeLow.ToString(CultureInfo.CurrentCulture);
             textBoxTemperatureHigh.Text = probe.ModBusTRangeHigh.ToString(CultureInfo.CurrentCulture);
             Icon = Properties.Resources.Icon1;
