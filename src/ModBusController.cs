@@ -722,7 +722,7 @@ namespace K2000DFB
                 Thread.Sleep(1000);
                 if (sp1.IsOpen)
                 {
-                    sp1.Read(buf, 0, sp1.BytesToRead);  // just discard what was received at start
+                    sp1.DiscardInBuffer();  // just discard what was received at start
                     sp1.Close();
                 }
             }
@@ -772,7 +772,7 @@ namespace K2000DFB
                     // and the port is closed.
                     Thread.Sleep(250);
                     byte[] buf = new byte[4096];
-                    sp1.Read(buf, 0, sp1.BytesToRead);  // just discard what was received at start
+                    sp1.DiscardInBuffer();  // just discard what was received at start
                     sp1.Close();
                     dispose = false;
                     continue;

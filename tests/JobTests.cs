@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -169,10 +170,29 @@ namespace K2000DFB.Tests
             {
                 Gui.WithMain(form =>
                 {
+                    bool searched = false;
+                    string found = "none reported";
+                    form.ModBus.SearchCompleteHandler += port => { found = port; searched = true; };
                     Gui.WithDialog<DeviceSetupDlg>(() => Gui.Menu(form, "deviceSetupToolStripMenuItem"), dlg =>
                     {
                         Assert.False(Gui.Find<TextBox>(dlg, "textBoxWatlowRHAddress").Enabled);
-                        Assert.True(Gui.Find<TextBox>(dlg, "textBoxPort1").Enabled);
+                        TextBox port = Gui.Find<TextBox>(dlg, "textBoxPort1");
+                        Assert.True(port.Enabled);
+
+                        // Auto Configure with no chamber on any port ends with no port found.
+                        Gui.Click(dlg, "buttonSearchComm");
+                        Assert.True(Gui.WaitFor(() => searched, 60));
+                        Gui.Pump(0.5);
+                        Assert.Null(found);
+                        Assert.Equal("", port.Text);
+                        Color uncheckedMark = Properties.Resources.uncheck.GetPixel(0, 0);
+                        foreach (string mark in new[] { "pictureBoxDFB", "pictureBox1", "pictureBoxTemp", "pictureBoxRH" })
+                        {
+                            Assert.Equal(uncheckedMark, ((Bitmap)Gui.Find<PictureBox>(dlg, mark).Image).GetPixel(0, 0));
+                        }
+                        int readings = 0;
+                        form.ModBus.OnGotRHHandler += value => Interlocked.Increment(ref readings);
+                        Assert.True(Gui.WaitFor(() => readings > 0));
                     });
 
                     DeviceSetupDlg.AllowEditing = true;
@@ -188,6 +208,11 @@ namespace K2000DFB.Tests
                     Assert.Equal(new[] { 21, 22, 23, 0 }, new[] { Settings.Default.ModBusRHAddress, Settings.Default.ModBusTAddress,
                         Settings.Default.ModBusDFBAddress, Settings.Default.ModBusDFB2Address });
                     Assert.Equal("COM9", Settings.Default.Port1Name);
+                    // What Save wrote reads back whole, the settings left at their defaults too.
+                    Settings.Default.Reload();
+                    Assert.Equal(21, Settings.Default.ModBusRHAddress);
+                    Assert.Equal(Color.Red, Settings.Default.ColorT);
+                    Assert.Equal(K200DFBForm.ExperimentDB.Probes[0].Name, Settings.Default.ProbeName);
                     // The main window opens the saved port again.
                     Assert.True(Gui.WaitFor(() => Gui.LogHas(form, "COM9")));
                 });
