@@ -30,8 +30,8 @@ namespace K2000DFB
         internal static bool ValidateRange(string rng)
         {
             bool ok = false;
-            // Any non-numeric part makes int.Parse throw FormatException, which yields false; an
-            // out-of-range number (OverflowException) is not caught here.
+            // Any non-numeric part makes int.Parse throw FormatException, and a number too large
+            // for an int OverflowException; both yield false.
             try
             {
                 if (rng != null)
@@ -78,6 +78,11 @@ namespace K2000DFB
             catch (FormatException e)
             {
                 // Maybe the string is not in number
+                ok = false;
+                Trace.WriteLine("Format error " + e.Message);
+            }
+            catch (OverflowException e)
+            {
                 ok = false;
                 Trace.WriteLine("Format error " + e.Message);
             }

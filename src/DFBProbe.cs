@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Xml;
 using System.Collections.Generic;
 
@@ -138,7 +139,7 @@ namespace K2000DFB {
 		internal double Decimal(int channel) {
 			if (!isActive(channel)) return 0;
 			double dec = 0;
-			if (double.TryParse(getChannelElement(channel, DECIMAL_ID), out dec)) {
+			if (double.TryParse(getChannelElement(channel, DECIMAL_ID), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out dec)) {
 				if (dec > double.Epsilon) return dec;
 			} 
 			return 0.1;
@@ -167,8 +168,8 @@ namespace K2000DFB {
 
 		/// <summary>
 		/// Copies the attribute dictionaries so edits to the copy leave the source unchanged. Xml
-		/// is shared, not cloned. Index and the photo path kept in attributes are copied through
-		/// the dictionaries.
+		/// is shared, not cloned. The photo name kept in attributes is copied through the
+		/// dictionaries, and Index and PhotoPath are copied as they are.
 		/// </summary>
 		internal DFBProbe(DFBProbe probe) {
 			if (this == probe) return;
@@ -186,6 +187,7 @@ namespace K2000DFB {
 			SupplyVoltage = probe.SupplyVoltage;
 			User = probe.User;
 			PhotoPath = probe.PhotoPath;
+			Index = probe.Index;
 		}
 
 		/// <summary>
@@ -250,7 +252,7 @@ namespace K2000DFB {
 		internal double PhysicalMinimum(int channel) {
 			if (!isActive(channel)) return 0;
 			double P;
-			if (double.TryParse(getChannelElement(channel, RANGELOW_ID), out P)) return P;
+			if (double.TryParse(getChannelElement(channel, RANGELOW_ID), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out P)) return P;
 			return 0;
 		}
 

@@ -120,7 +120,13 @@ namespace K2000DFB
                 // A missing file leaves the previous photo shown.
                 if (File.Exists(imagePath))
                 {
+                    // The previous photo is disposed, which releases its file.
+                    Image previous = pictureBox1.Image;
                     pictureBox1.Image = Image.FromFile(imagePath);
+                    if (previous != null)
+                    {
+                        previous.Dispose();
+                    }
                 }
             }
             catch (System.IO.FileNotFoundException)
@@ -229,6 +235,9 @@ namespace K2000DFB
             // Index addresses UserProbes; the User check above keeps built-in probes from reaching
             // this call.
             K200DFBForm.ExperimentDB.UserProbes.RemoveAt(SelectedProbe.Index);
+            // Nothing is selected after a delete, so Delete and Select cannot act on the removed
+            // probe again.
+            SelectedProbe = null;
             K200DFBForm.ExperimentDB.saveProbes();
             K200DFBForm.ExperimentDB.loadProbes();
             ProbeList = K200DFBForm.ExperimentDB.Probes;

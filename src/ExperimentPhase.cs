@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 
@@ -43,7 +44,7 @@ namespace K2000DFB
         private double getDouble(string key)
         {
             double value = 0;
-            if (double.TryParse(getElement(key), out value))
+            if (double.TryParse(getElement(key), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
                 return value;
             return 0;
         }

@@ -230,7 +230,7 @@ namespace K2000DFB
                     hseconds = System.DateTime.Now.AddSeconds(Phase.RateHumidity);
                 } //<-doH
 
-                return true;
+                return returnVal;
             }
             finally
             {
@@ -259,8 +259,9 @@ namespace K2000DFB
         }
         /// <summary>
         /// Appends one CSV row to the phase's logfile, or does nothing when none is set. Readings
-        /// are written as the controller holds them, and NaN is written as NA. A write failure is
-        /// only reported to the activity log, so the run is never stopped.
+        /// are written as the controller holds them, with a decimal point in every culture, and
+        /// NaN is written as NA. A write failure is only reported to the activity log, so the run
+        /// is never stopped.
         /// </summary>
         private void WritePhaseLog()
         {
@@ -277,13 +278,13 @@ namespace K2000DFB
                         writer.Write(',');
                         if (!double.IsNaN(nx))
                         {
-                            writer.Write(TempStr.diplayUnits(nx));
+                            writer.Write(TempStr.toDisplay(nx).ToString("F2", CultureInfo.InvariantCulture) + TempStr.Units);
                             writer.Write(',');
                         }
                         else
                             writer.Write("NA,");
                         if (!double.IsNaN(hx))
-                            writer.Write(hx.ToString("F2", CultureInfo.CurrentCulture));
+                            writer.Write(hx.ToString("F2", CultureInfo.InvariantCulture));
                         else
                             writer.Write("NA");
                         writer.WriteLine();
@@ -313,13 +314,13 @@ namespace K2000DFB
                         writer.Write(',');
                         if (!double.IsNaN(nx))
                         {
-                            writer.Write(TempStr.diplayUnits(nx));
+                            writer.Write(TempStr.toDisplay(nx).ToString("F2", CultureInfo.InvariantCulture) + TempStr.Units);
                             writer.Write(',');
                         }
                         else
                             writer.Write("NA,");
                         if (!double.IsNaN(hx))
-                            writer.Write(hx.ToString("F2", CultureInfo.CurrentCulture));
+                            writer.Write(hx.ToString("F2", CultureInfo.InvariantCulture));
                         else
                             writer.Write("NA");
                         writer.WriteLine();

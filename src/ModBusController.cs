@@ -561,7 +561,8 @@ namespace K2000DFB
                 }
                 while (cmd != null && !endthread);
             }
-            // warmupTimer and desicStatus are not disposed here.
+            warmupTimer.Dispose();
+            desicStatus.Dispose();
             dfb1Timer.Dispose();
             dfb2Timer.Dispose();
             tTimer.Dispose();
@@ -791,7 +792,6 @@ namespace K2000DFB
                 }
                 finally
                 {
-                    searchCmd = null;
                     if (dispose)
                     {
                         K200DFBForm.MainForm.putActivityLog(activity);
@@ -1133,7 +1133,7 @@ namespace K2000DFB
                                 if (OnGotDESStatus != null)
                                 {
                                     BitArray bits = new BitArray(response[4]);
-                                    byte temp = (byte)((response[3] << 4) | response[4]);
+                                    byte temp = (byte)((response[3] << 8) | response[4]);
                                     OnGotDESStatus(temp);
                                 }
 

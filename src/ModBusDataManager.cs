@@ -85,9 +85,8 @@ namespace K2000DFB
         }
 
         /// <summary>
-        /// Copies the first index bytes of buffer; the last two are taken as the received CRC. With
-        /// index below 2 the length passed to calc_crc is zero or negative, so it returns 0 and CRC
-        /// also returns 0.
+        /// Copies the first index bytes of buffer; the last two are taken as the received CRC. A
+        /// packet of fewer than three bytes holds no data before its CRC and is never valid.
         /// </summary>
         internal bool makePacket()
         {
@@ -98,7 +97,7 @@ namespace K2000DFB
             {
                 System.Diagnostics.Trace.WriteLine(String.Format("Invalid CRC Received got Got{1:x} Expected{0:x} PacketLen{2:d}", calcCRC, CRC, Packet.Length));
             }
-            return (calcCRC == CRC);
+            return (index > 2 && calcCRC == CRC);
         }
 
         //Calculates the CRC from Serial packet

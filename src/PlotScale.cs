@@ -179,7 +179,8 @@ namespace K2000DFB
                 {
                     // This parses with the same culture used for display, so a value shown as
                     // "23,50" reads back as 23.5. Empty or unparsable text throws, which skips
-                    // every save below, colours and auto scale flags included.
+                    // every save below, colours and auto scale flags included, and keeps the
+                    // dialog open with the edits.
                     RHMax = double.Parse(textBoxHumidityMax.Text, NumberStyles.Float, CultureInfo.CurrentCulture);
                     RHMin = double.Parse(textBoxHumidityMin.Text, NumberStyles.Float, CultureInfo.CurrentCulture);
                 }
@@ -249,6 +250,11 @@ namespace K2000DFB
                     Properties.Settings.Default.ColorDFBRH = pictureBoxHumidityDFBColor.BackColor;
 
                     Properties.Settings.Default.Save();
+                }
+                else
+                {
+                    K200DFBForm.MainForm.putActivityLog("Chart scale not applied: a range is not a number");
+                    DialogResult = DialogResult.None;
                 }
             }         
         }

@@ -90,7 +90,7 @@ namespace K2000DFB
 
         /// <summary>
         /// Converts a temperature difference typed in the chosen unit into Celsius. It scales only
-        /// and applies no 32 offset, so 9 °F becomes "5.00".
+        /// and applies no 32 offset, so 9 °F becomes "5.00" and text that does not parse "0.00".
         /// </summary>
         static internal string degreeui(string t)
         {
@@ -101,13 +101,13 @@ namespace K2000DFB
                 c = c * (5.0 / 9.0);
                 return c.ToString("F2", System.Globalization.CultureInfo.CurrentCulture);
             }
-            return ("32.00");
+            return ("0.00");
         }
 
 
         /// <summary>
         /// Converts a stored Celsius difference for display by scaling only, so 5 becomes "9.00" in
-        /// Fahrenheit mode.
+        /// Fahrenheit mode and text that does not parse "0.00".
         /// </summary>
         static internal string degreedisplay(string t)
         {
@@ -118,7 +118,7 @@ namespace K2000DFB
                 c = c * (9.0 / 5.0);
                 return c.ToString("F2", System.Globalization.CultureInfo.CurrentCulture);
             }
-            return ("32.00");
+            return ("0.00");
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.ExceptionServices;
@@ -44,13 +45,19 @@ namespace K2000DFB.Tests
         }
 
         /// <summary>
-        /// Starts the main window in simulate mode, with expdb as its experiment file when given,
-        /// runs body on the window's thread and closes the window.
+        /// Starts the main window in simulate mode, with expdb as its experiment file and culture
+        /// as the window thread's culture when given, runs body on the window's thread and closes
+        /// the window.
         /// </summary>
-        internal static void WithMain(Action<K200DFBForm> body, string expdb = null)
+        internal static void WithMain(Action<K200DFBForm> body, string expdb = null, string culture = null)
         {
             Run(() =>
             {
+                CultureInfo before = Thread.CurrentThread.CurrentCulture;
+                if (culture != null)
+                {
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
+                }
                 if (expdb != null)
                 {
                     Directory.CreateDirectory(BaseDir);
@@ -68,6 +75,7 @@ namespace K2000DFB.Tests
                 {
                     form.Close();
                     form.Dispose();
+                    Thread.CurrentThread.CurrentCulture = before;
                 }
             });
         }

@@ -23,7 +23,7 @@ namespace K2000DFB.Tests
         static readonly string Experiments =
             "<all>" +
             "<experiment name=\"Timed\" logfile=\"" + ExperimentLog + "\" collectrate=\"0\" loopforever=\"false\">" +
-            "<phases name=\"Ramp\" logfile=\"" + PhaseLog + "\" collectrate=\"0\" runtime=\"0:05\" tempstart=\"20\" tempend=\"23\" tempincr=\"1\" tempupdaterate=\"0\"" +
+            "<phases name=\"Ramp\" logfile=\"" + PhaseLog + "\" collectrate=\"0\" runtime=\"0:05\" tempstart=\"20\" tempend=\"21.5\" tempincr=\"0.5\" tempupdaterate=\"0\"" +
             " humiditystart=\"40\" humidityend=\"42\" humidityincr=\"1\" humidityupdaterate=\"0\" />" +
             "<phases name=\"Hold\" runtime=\"0:02\" tempstart=\"30\" tempend=\"30\" humiditystart=\"50\" humidityend=\"50\" />" +
             "</experiment>" +
@@ -121,7 +121,7 @@ namespace K2000DFB.Tests
                     if (shown.LastOrDefault() != setPoint.Text) shown.Add(setPoint.Text);
                     return start.Enabled;
                 }, 20));
-                Assert.Equal(new double[] { 20, 21, 22, 23, 30 }.Select(v => "Set " + TempStr.diplayUnits(v)), shown);
+                Assert.Equal(new double[] { 20, 20.5, 21, 21.5, 30 }.Select(v => "Set " + TempStr.diplayUnits(v)), shown);
                 Assert.True(Gui.LogHas(form, "Entered phase[Hold]"));
                 Assert.True(Gui.LogHas(form, "Finished Experiment"));
 
@@ -130,7 +130,7 @@ namespace K2000DFB.Tests
                 Assert.True(Gui.WaitFor(() => Gui.LogHas(form, "Experiment is repeating")));
                 Gui.Click(form, "buttonStop");
                 Assert.True(start.Enabled);
-            }, Experiments);
+            }, Experiments, "de-DE");
 
             foreach (string log in new[] { PhaseLog, ExperimentLog })
             {
@@ -138,9 +138,11 @@ namespace K2000DFB.Tests
                 Assert.NotEmpty(rows);
                 foreach (string row in rows)
                 {
+                    // The decimal comma of the window's culture stays out of the comma separated rows.
                     string[] fields = row.Split(',');
-                    Assert.InRange(Number(fields[1]), 45, 55);
-                    Assert.InRange(Number(fields[2]), 30, 40);
+                    Assert.Equal(3, fields.Length);
+                    Assert.InRange(double.Parse(fields[1].Replace(TempStr.Units, ""), CultureInfo.InvariantCulture), 45, 55);
+                    Assert.InRange(double.Parse(fields[2], CultureInfo.InvariantCulture), 30, 40);
                 }
             }
         }
@@ -298,6 +300,9 @@ namespace K2000DFB.Tests
                     list.SelectedIndex = list.Items.IndexOf("Renamed Probe");
                     Gui.Click(dlg, "buttonDeleteUserProbe");
                     Assert.Empty(db.UserProbes);
+                    // The deleted probe is no longer selected, so a second Delete does nothing.
+                    Gui.Click(dlg, "buttonDeleteUserProbe");
+                    Assert.Null(dlg.SelectedProbe);
                     Assert.DoesNotContain("Renamed Probe", File.ReadAllText(db.userProbeFile));
                 });
             });
@@ -326,6 +331,11 @@ namespace K2000DFB.Tests
                         Gui.Type(dlg, "textBoxTempMax", "50");
                         Gui.Type(dlg, "textBoxDewpointMin", "cold");
                         Gui.Click(dlg, "buttonAutoScaleDone");
+                        // The dialog stays open with the edits and the log tells why.
+                        Gui.Pump(0.2);
+                        Assert.True(dlg.Visible);
+                        Assert.Equal("50", Gui.Find<TextBox>(dlg, "textBoxTempMax").Text);
+                        Assert.True(Gui.LogHas(form, "Chart scale not applied"));
                     });
                     Assert.Equal(40, Settings.Default.TempScaleMax);
                 });

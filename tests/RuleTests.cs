@@ -36,6 +36,8 @@ namespace K2000DFB.Tests
 
             data.buffer[5] = 0x0B;
             Assert.False(data.makePacket());
+            // Nothing received is no frame.
+            Assert.False(new ModBusDataManager().makePacket());
         }
 
         [Fact]
@@ -106,6 +108,7 @@ namespace K2000DFB.Tests
                 Assert.Equal(100, TempStr.uitemp(212), 9);
                 Assert.Equal(212.0.ToString("F2"), TempStr.display(100));
                 Assert.Equal(5.0.ToString("F2"), TempStr.degreeui("9"));
+                Assert.Equal("0.00", TempStr.degreeui("warm"));
             }
             finally
             {
@@ -117,6 +120,7 @@ namespace K2000DFB.Tests
             Assert.False(ControlRange.ValidateRange("25:61"));
             Assert.False(ControlRange.ValidateRange("x"));
             Assert.False(ControlRange.ValidateRange(""));
+            Assert.False(ControlRange.ValidateRange("10:99999999999"));
         }
 
         [Fact]
