@@ -629,74 +629,74 @@ namespace K2000DFB
         /// </summary>
         void getHumidity(object state)
         {
-            bool search;
+            bool notSearching;
             lock (cmds)
             {
-                search = searchCmd == null;
+                notSearching = searchCmd == null;
             }
-            if (search) sendCmd(ModBusCommand.GetHumidity());
+            if (notSearching) sendCmd(ModBusCommand.GetHumidity());
         }
 
         void getTemperature(object state)
         {
-            bool search;
+            bool notSearching;
             lock (cmds)
             {
-                search = searchCmd == null;
+                notSearching = searchCmd == null;
             }
             // Temperature, set point and probe registers are polled separately only for
             // UNIT_WATLOW. The other units get them from the GETALL read in the humidity poll.
-            if (search && UnitIdentity == UNIT_WATLOW) sendCmd(ModBusCommand.GetTemperature());
+            if (notSearching && UnitIdentity == UNIT_WATLOW) sendCmd(ModBusCommand.GetTemperature());
         }
 
         void getSetTemp(object state)
         {
-            bool search;
+            bool notSearching;
             lock (cmds)
             {
-                search = searchCmd == null;
+                notSearching = searchCmd == null;
             }
-            if (search && UnitIdentity == UNIT_WATLOW) sendCmd(ModBusCommand.GetSetTemp());
+            if (notSearching && UnitIdentity == UNIT_WATLOW) sendCmd(ModBusCommand.GetSetTemp());
         }
 
         void getWarmupStatus(object state)
         {
-            bool search;
+            bool notSearching;
             lock (cmds)
             {
-                search = searchCmd == null;
+                notSearching = searchCmd == null;
             }
-            if (search && UnitIdentity != UNIT_WATLOW) sendCmd(ModBusCommand.GetUnitStatus());
+            if (notSearching && UnitIdentity != UNIT_WATLOW) sendCmd(ModBusCommand.GetUnitStatus());
         }
 
         void getDesiccantStatus(object state)
         {
-            bool search;
+            bool notSearching;
             lock (cmds)
             {
-                search = searchCmd == null;
+                notSearching = searchCmd == null;
             }
-            if (search && UnitIdentity != UNIT_WATLOW) sendCmd(ModBusCommand.GetDesiccantStatus());
+            if (notSearching && UnitIdentity != UNIT_WATLOW) sendCmd(ModBusCommand.GetDesiccantStatus());
         }
 
         void getDFB1(object state)
         {
-            bool search;
+            bool notSearching;
             lock (cmds)
             {
-                search = searchCmd == null;
+                notSearching = searchCmd == null;
             }
-            if (search && UnitIdentity == UNIT_WATLOW) sendCmd(ModBusCommand.GetDFB1());
+            if (notSearching && UnitIdentity == UNIT_WATLOW) sendCmd(ModBusCommand.GetDFB1());
         }
 
         void getDFB2(object state)
         {
-            bool search;
+            bool notSearching;
             lock (cmds)
             {
-                search = searchCmd == null;
+                notSearching = searchCmd == null;
             }
-            if (search && UnitIdentity == UNIT_WATLOW) sendCmd(ModBusCommand.GetDFB2());
+            if (notSearching && UnitIdentity == UNIT_WATLOW) sendCmd(ModBusCommand.GetDFB2());
         }
 
         internal ModBusCommand searchCmd { get; set; }
@@ -745,7 +745,7 @@ namespace K2000DFB
             evdata.Reset();
             foreach (string portname in ports)
             {
-                bool dispose = true;
+                bool failed = true;
                 string activity = "Cannot search " + portname;
                 try
                 {
@@ -775,7 +775,7 @@ namespace K2000DFB
                     byte[] buf = new byte[4096];
                     sp1.DiscardInBuffer();  // just discard what was received at start
                     sp1.Close();
-                    dispose = false;
+                    failed = false;
                     continue;
                 }
                 catch (UnauthorizedAccessException ex)
@@ -792,7 +792,7 @@ namespace K2000DFB
                 }
                 finally
                 {
-                    if (dispose)
+                    if (failed)
                     {
                         K200DFBForm.MainForm.putActivityLog(activity);
                     }
@@ -1009,7 +1009,7 @@ namespace K2000DFB
             byte modbusDFBAddress1 = (byte)Settings.Default.ModBusDFBAddress;
             byte modbusDFBAddress2 = (byte)Settings.Default.ModBusDFB2Address;
 
-            bool handleDFB1 = false;
+            bool handleProbe = false;
             int chnl = 0;
             // During a search the candidate addresses come from the scan command instead of
             // Settings.
@@ -1201,7 +1201,7 @@ namespace K2000DFB
             {
                 // Probe replies are decoded below, after the address checks.
                 foundDFB1 = true;
-                handleDFB1 = true;
+                handleProbe = true;
                 chnl = 0;
                 lastDFB1Time = tnow;
                 if (modbusDFBAddress1 != Settings.Default.ModBusDFBAddress)
@@ -1213,7 +1213,7 @@ namespace K2000DFB
             else if (response[0] == modbusDFBAddress2 && modbusDFBAddress2 != 0)
             {
                 foundDFB2 = true;
-                handleDFB1 = true;
+                handleProbe = true;
                 chnl = 1;
                 lastDFB2Time = tnow;
                 if (modbusDFBAddress2 != Settings.Default.ModBusDFB2Address)
@@ -1222,7 +1222,7 @@ namespace K2000DFB
                     Settings.Default.Save();
                 }
             }
-            if (handleDFB1 && response.Length >= 5 )
+            if (handleProbe && response.Length >= 5 )
             {
                 switch (response[1])
                 {
@@ -1295,7 +1295,7 @@ namespace K2000DFB
         /// </summary>
         private void handleModbusRx(SerialPort serialPort, ref ModBusDataManager portDataRef)
         { 
-            bool notready = false;
+            bool frameComplete = false;
             DateTime tnow = System.DateTime.Now;
 
             lock (portDataRef)
@@ -1342,20 +1342,19 @@ namespace K2000DFB
                         }
                         else if (cmdid == READ_1 || cmdid == READ_2)
                         {
-                            // notready actually means a complete frame is present.
-                            if (portDataRef.index >= (numbytes + 5)) notready = true;
+                            if (portDataRef.index >= (numbytes + 5)) frameComplete = true;
                         }
                         else if (cmdid == WRITE_SINGLE)
                         {
-                            if (portDataRef.index >= WRITE_SINGLE_RESPONSE_SIZE) notready = true;
+                            if (portDataRef.index >= WRITE_SINGLE_RESPONSE_SIZE) frameComplete = true;
                         }
                         else if (cmdid == WRITE_MULTI)
                         {
-                            if (portDataRef.index >= WRITE_MULTI_RESPONSE_SIZE) notready = true;
+                            if (portDataRef.index >= WRITE_MULTI_RESPONSE_SIZE) frameComplete = true;
                         }
                         else if (cmdid == DEVICE_ID)
                         {
-                            if (portDataRef.index >= WRITE_MULTI_RESPONSE_SIZE) notready = true;
+                            if (portDataRef.index >= WRITE_MULTI_RESPONSE_SIZE) frameComplete = true;
                         }
                         else
                         {
@@ -1375,7 +1374,7 @@ namespace K2000DFB
                 }
                 finally
                 {
-                    if (notready && !endthread)
+                    if (frameComplete && !endthread)
                     {
                         if (writeActive)
                         {
