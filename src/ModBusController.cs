@@ -283,8 +283,8 @@ namespace K2000DFB
             // at the same moment. Readings are polled every second and status every 5 seconds.
             warmupTimer.Change(125, 5000);
             rhTimer.Change(250, 1000);
-            tTimer.Change(MODBUS_TIMEOUT, 1000);
-            stTimer.Change(MODBUS_TIMEOUT, 1000);
+            tTimer.Change(500, 1000);
+            stTimer.Change(500, 1000);
             dfb1Timer.Change(750, 1000);
             dfb2Timer.Change(1000, 1000);
             desicStatus.Change(1250, 5000);
@@ -341,12 +341,12 @@ namespace K2000DFB
                         Trace.WriteLineIf(ModBusController.TraceWrite, "Got Cmd " + cmd.ToString());
                         DateTime tnow = System.DateTime.Now;
                         // If the last write or reply was at most 100 ms ago, wait 100 ms before
-                        // sending. MODBUS_PROCESS_REGISTER is used here only for its value of 100.
+                        // sending.
                         if ((tnow - tprev).TotalMilliseconds <= 100)
                         {
                             try
                             {
-                                Thread.Sleep(MODBUS_PROCESS_REGISTER);
+                                Thread.Sleep(100);
                             }
                             catch (ArgumentOutOfRangeException ex)
                             {
@@ -753,19 +753,19 @@ namespace K2000DFB
 
                     // sendquery returns false at once for address 0 or a closed port, so the 1 s
                     // pause stands in for the time a real request would have taken.
-                    if (!sendquery(cmd.ModbusTAddress, READ_1, 0))
+                    if (!sendquery(cmd.ModbusTAddress, READ_1, MODBUS_ID_REGISTER))
                     {
                         Thread.Sleep(1000);
                     }
-                    if (!sendquery(cmd.ModbusRHAddress, READ_1, 0))
+                    if (!sendquery(cmd.ModbusRHAddress, READ_1, MODBUS_ID_REGISTER))
                     {
                         Thread.Sleep(1000);
                     }
-                    if (!sendquery(cmd.ModbusDFBAddress1, READ_1, 0))
+                    if (!sendquery(cmd.ModbusDFBAddress1, READ_1, MODBUS_ID_REGISTER))
                     {
                         Thread.Sleep(1000);
                     }
-                    if (!sendquery(cmd.ModbusDFBAddress2, READ_1, 0))
+                    if (!sendquery(cmd.ModbusDFBAddress2, READ_1, MODBUS_ID_REGISTER))
                     {
                         Thread.Sleep(1000);
                     }

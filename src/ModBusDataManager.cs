@@ -78,9 +78,8 @@ namespace K2000DFB
         {
             get
             {
-                // Function code 0x10 is write multiple registers; SentPacket must not be null
-                // here.
-                return SentPacket.Length > 2 && SentPacket[1] == 0x10;
+                // SentPacket must not be null here.
+                return SentPacket.Length > 2 && SentPacket[1] == ModBusController.WRITE_MULTI;
             }
         }
 
