@@ -154,8 +154,7 @@ namespace K2000DFB
         {
             get
             {
-                int amt = getRate(RUNTIME_ID);
-                return amt;
+                return getRate(RUNTIME_ID);
             }
         }
 

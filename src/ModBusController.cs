@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -717,7 +716,6 @@ namespace K2000DFB
 
             try
             {
-                byte[] buf = new byte[4096];
                 // The one second pause lets any reply still in transit arrive before leftover
                 // input is discarded and the port is closed.
                 Thread.Sleep(1000);
@@ -772,7 +770,6 @@ namespace K2000DFB
                     // Gives the last reply time to arrive before the receive buffer is discarded
                     // and the port is closed.
                     Thread.Sleep(250);
-                    byte[] buf = new byte[4096];
                     sp1.DiscardInBuffer();  // just discard what was received at start
                     sp1.Close();
                     failed = false;
@@ -837,8 +834,8 @@ namespace K2000DFB
             cmd[i++] = cmdid;
             cmd[i++] = (byte)((register) >> 8);
             cmd[i++] = (byte)((register) & 0xFF);
-            cmd[i++] = (byte)(0);
-            cmd[i++] = (byte)(2);
+            cmd[i++] = 0;
+            cmd[i++] = 2;
             // crc is lsb,msb
             ushort crc = ModBusDataManager.calc_crc(cmd,i);
             cmd[i++] = (byte)(crc & 0xFF);
@@ -1132,7 +1129,6 @@ namespace K2000DFB
                             {
                                 if (OnGotDESStatus != null)
                                 {
-                                    BitArray bits = new BitArray(response[4]);
                                     byte temp = (byte)((response[3] << 8) | response[4]);
                                     OnGotDESStatus(temp);
                                 }
